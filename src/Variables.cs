@@ -1,0 +1,48 @@
+using UnityEngine;
+
+public class Variables : MonoBehaviour {
+    [SerializeField]
+    private SaveLoadData saveLoadData;
+    [SerializeField]
+    private WardSaveLoadData wardSaveLoadData;
+    public int maxNumberOfPatientInFloor;
+    [Range (0, 100)]
+    public int chanceToSpawnVIP;
+
+    [Header ("TimeCounter")]
+    public float patientEnterHospitalTimeMin;
+    public float patientEnterHospitalTimeMax;
+    public float consumerEnterHospitalTimeMin;
+    public float consumerEnterHospitalTimeMax;
+    public float assignPatientTimeMin;
+    public float assignPatientTimeMax;
+    public float toExitHospitalCounter;
+
+    [Header ("Gems")]
+    public int gemOnEscalator;
+
+    //This function example to use
+    public void SetNewFloorPrice () {
+        int floors = ConstVariable._totalFloor;
+        if (floors > 9) {
+            saveLoadData.playerData.floorPrice = CheckFloorPrice (floors);
+        }
+        saveLoadData.SaveData ();
+    }
+
+    public int CheckFloorPrice (int newFloor) {
+        int floors = ConstVariable._totalFloor;
+        if (newFloor > 9) {
+            return Mathf.RoundToInt ((Mathf.Pow ((float) newFloor, 2) / 2 + (8 * newFloor - 117)) * 1000);
+        } else {
+            return 5000;
+        }
+    }
+
+    //This function example to use
+    public void SetNewFloorPriceForPatientsWard () {
+        int totalWard = wardSaveLoadData.wardData.wards.Count;
+        wardSaveLoadData.wardData.floorPrice = Mathf.RoundToInt (5000 * Mathf.Pow ((float) totalWard, 2));
+        wardSaveLoadData.SaveWardData ();
+    }
+}
