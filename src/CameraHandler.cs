@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class CameraHandler : MonoBehaviour {
+    public static bool isInMenu;
+}

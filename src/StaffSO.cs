@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class StaffSO : ScriptableObject
+{
+    public string staffName;
+    public StaffStats staffStats;
+}
