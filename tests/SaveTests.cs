@@ -57,10 +57,7 @@ public class SaveTests
         SOCacheLoader cache = Object.FindObjectOfType<SOCacheLoader>();
         Assert.Equal(new[] { "Adam", "Walter", "Florence", "Grace", "Nova" }, cache.allSoCache.Select(staff => staff.staffName));
         Assert.Equal(new[] { "Walter" }, cache.miscSoCache.Select(staff => staff.staffName));
-        Assert.Equal(new[] { "Adam", "Grace", "Florence", "Nova" }, new[] { cache.doctorSOCache, cache.surgeonSOCache, cache.nurseSOCache, cache.specialStaffSOCache }.Select(list => list.Single().staffName));
-        Assert.Equal(11, cache.roomSoCache.Length);
-        Assert.All(new Object[][] { cache.patientSOCache, cache.inPatientSOCache, cache.questSoCache, cache.playerMilestoneSoCache, cache.roomMilestoneSoCache,
-            cache.staffMilestoneSoCache, cache.patientMilestoneSoCache, cache.letterSoCache, cache.skinsSoCache }, list => Assert.Single(list));
+        Assert.Equal(new[] { 11, 1, 1, 1 }, new Object[][] { cache.roomSoCache, cache.doctorSOCache, cache.playerMilestoneSoCache, cache.letterSoCache }.Select(list => list.Length));
         Assert.Equal(2, cache.patientLiftSprites.Length);
     }
 

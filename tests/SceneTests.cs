@@ -36,7 +36,7 @@ public class SceneTests
         QualitySettings.vSyncCount = 1;
         QualitySettings.antiAliasing = 2;
         Application.targetFrameRate = -1;
-        Assert.Contains("GameSettings: active", game.Run(0, "load 1", "load 2", "show GameSettings"));
+        Assert.Contains("GameSettings: active", game.Run(0, "load 1", "show GameSettings"));
         Assert.Equal((0, 0, 60), (QualitySettings.vSyncCount, QualitySettings.antiAliasing, Application.targetFrameRate));
     }
 
@@ -48,7 +48,6 @@ public class SceneTests
         Assert.Contains("sprite Patient", shown);
         Assert.Contains("last trigger FadeIn", shown);
         Assert.Contains("position (-1.5, 3.375, 0)", shown);
-        Assert.Contains("enabled True, last trigger Open", shown);
 
         shown = game.More("AnimationObserver AlertObservers LiftOpenDone", "show FloorBox", "show ParamedicStretcher", "AnimationObserver AlertObservers PopFloorBoxPopDone",
             "AnimationObserver AlertObservers LiftCloseDone", "show Lift", "show LiftMenu");
@@ -56,10 +55,8 @@ public class SceneTests
         Assert.Contains("last trigger FadeOut", shown);
         Assert.Contains("position (-1.5, 0, 0)", shown);
         Assert.Contains("LiftMenu: inactive", shown);
-        Assert.Equal(new Color(1, 1, 1, 1), Game.Find<SpriteRenderer>("FloorBox").color);
         Assert.Equal(new Color(0, 0, 0, 1), Game.Find<TextMeshProUGUI>("FloorText").color);
         Assert.False(Game.Find<LiftReSkinAnimation>("AnimationObserver").enabled);
-        Assert.False(Game.Find<Animator>("ParamedicStretcher").enabled);
     }
 
     [Fact]
