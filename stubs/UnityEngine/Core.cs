@@ -15,17 +15,10 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
+        // The scripts destroy GameObjects only.
         public static void Destroy(Object obj)
         {
-            if (obj is GameObject go)
-            {
-                go.DestroyTree();
-            }
-            else if (obj is Component component)
-            {
-                component.destroyed = true;
-                component.gameObject.components.Remove(component);
-            }
+            ((GameObject)obj).DestroyTree();
         }
 
         public static void DontDestroyOnLoad(Object target)
@@ -171,11 +164,9 @@ namespace UnityEngine
 
         public void SetParent(Transform newParent)
         {
-            Vector3 world = position;
             parent?.children.Remove(this);
             parent = newParent;
             newParent?.children.Add(this);
-            position = world;
         }
 
         public Vector3 TransformPoint(Vector3 point)
