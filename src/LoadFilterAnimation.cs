@@ -8,10 +8,16 @@ public class LoadFilterAnimation : MonoBehaviour {
     [SerializeField] private GameObject loadFilterWhite;
 
     private bool whiteEnd;
+    private bool whiteFading;
 
     // Use this for initialization
     void Start () {
 
+    }
+
+    //a fade that a disable stopped starts again
+    void OnEnable () {
+        whiteFading = false;
     }
 
     // Update is called once per frame
@@ -21,7 +27,10 @@ public class LoadFilterAnimation : MonoBehaviour {
         }
 
         if (!whiteEnd) {
-            StartCoroutine (FadeTo (1.0f, 1.0f));
+            if (!whiteFading) {
+                whiteFading = true;
+                StartCoroutine (FadeTo (1.0f, 1.0f));
+            }
         } else {
             loadFilterWhite.GetComponent<Image> ().color = new Color (1, 1, 1, 0);
             loadFilterWhite.SetActive (false);

@@ -83,7 +83,7 @@ public class SceneTests
     {
         game.Run(2, "wait 0.5");
         float alpha = Game.Find<UnityEngine.UI.Image>("LoadFilterWhite").color.a;
-        Assert.InRange(alpha, 0.05f, 0.95f);
+        Assert.InRange(alpha, 0.45f, 0.55f);
         Assert.Contains("LoadFilterWhite: inactive", game.More("wait 0.6", "show LoadFilterWhite"));
     }
 
