@@ -99,11 +99,12 @@ public class TimeManager : MonoBehaviour
     private IEnumerator PopupFocusNotification()
     {
         PlayerData playerData = saveLoadData.playerData;
-        int totalDayInData = playerData.month * 30 + playerData.day;
 
         WWW www = new WWW(_url);
         yield return www;
 
+        //read the saved date after the wait, so that a check that ended meanwhile is not counted again
+        int totalDayInData = new System.DateTime(playerData.year, playerData.month, playerData.day).DayOfYear;
         _timeData = www.text;
 
         if (_timeData == string.Empty)
@@ -120,7 +121,7 @@ public class TimeManager : MonoBehaviour
             minute = int.Parse(getDateTimeValue[1].Split(':')[1]);
 
             int totalMinutesInData = 0;
-            int totalDayNow = month * 30 + day;
+            int totalDayNow = new System.DateTime(year, month, day).DayOfYear;
             int totalMinutesNow = 0;
 
             int differenceMinutes = 0;
@@ -188,14 +189,22 @@ public class TimeManager : MonoBehaviour
             }
             else
             {
-                string[] getDateTimeValue = _timeData.Split('/');
-                month = int.Parse(getDateTimeValue[0].Split('-')[0]);
-                day = int.Parse(getDateTimeValue[0].Split('-')[1]);
-                year = int.Parse(getDateTimeValue[0].Split('-')[2]);
-                hour = int.Parse(getDateTimeValue[1].Split(':')[0]);
-                minute = int.Parse(getDateTimeValue[1].Split(':')[1]);
+                try
+                {
+                    string[] getDateTimeValue = _timeData.Split('/');
+                    month = int.Parse(getDateTimeValue[0].Split('-')[0]);
+                    day = int.Parse(getDateTimeValue[0].Split('-')[1]);
+                    year = int.Parse(getDateTimeValue[0].Split('-')[2]);
+                    hour = int.Parse(getDateTimeValue[1].Split(':')[0]);
+                    minute = int.Parse(getDateTimeValue[1].Split(':')[1]);
 
-                SaveDateTime(month, day, year, hour, minute);
+                    SaveDateTime(month, day, year, hour, minute);
+                }
+                catch (System.Exception e)
+                {
+                    //an answer that is no date skips this update, and the next one comes as usual
+                    Debug.Log(e.Message);
+                }
             }
         }
     }

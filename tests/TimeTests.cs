@@ -71,6 +71,20 @@ public class TimeTests
     }
 
     [Fact]
+    public void AResumeWhileTheStartAsksTheTimePaysOnce()
+    {
+        PlayerData saved = game.Save("persistent", 0, "Reception", "Consultation Room");
+        DateTime yesterday = DateTime.Now.AddDays(-1);
+        (saved.year, saved.month, saved.day) = (yesterday.Year, yesterday.Month, yesterday.Day);
+        File.WriteAllText(game.Persistent(".Shader15"), JsonUtility.ToJson(new PlayerJsonWrapper { playerData = saved }, true));
+        using (Game.StartTimeServer().Server)
+        {
+            game.Run(1, "load 2", "resume", "wait 0.1");
+            Assert.Equal(800, game.Player(game.Persistent(".Shader15")).money);
+        }
+    }
+
+    [Fact]
     public void ResumingInANewYearEarnsTheMost()
     {
         game.Save(Path.Combine("app", "zBinaries"), 0, "Reception", "Consultation Room");
