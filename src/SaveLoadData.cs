@@ -157,6 +157,11 @@ public class SaveLoadData : MonoBehaviour
         catch (System.Exception e)
         {
             Debug.Log(e.Message);
+
+            //keep the unreadable save beside a new one rather than overwrite it
+            File.Move(newPath, newPath + ".bak", true);
+            playerData = new PlayerData();
+            CreateNewSaveFile();
         }
     }
 

@@ -33,6 +33,16 @@ public class SaveTests
     }
 
     [Fact]
+    public void AnUnreadableSaveIsKeptAndANewGameBegins()
+    {
+        Directory.CreateDirectory(Path.Combine(game.data, "persistent"));
+        File.WriteAllText(game.Persistent(".Shader15"), "not a save");
+        game.Run(1, "load 2");
+        Assert.Equal("not a save", File.ReadAllText(game.Persistent(".Shader15.bak")));
+        Assert.Equal(3, game.Player(game.Persistent(".Shader15")).floors.Count);
+    }
+
+    [Fact]
     public void OffMobileTheSaveLivesInZBinaries()
     {
         game.Run(2);
