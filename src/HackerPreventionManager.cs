@@ -9,38 +9,38 @@ public class HackerPreventionManager : MonoBehaviour
     // Use this for initialization
     void Start()
     {
-        string encodedData = JsonUtility.ToJson(new PlayerJsonWrapper { playerData = saveLoadData.playerData }, true);
+        string json = JsonUtility.ToJson(new PlayerJsonWrapper { playerData = saveLoadData.playerData }, true);
         if (SystemDistributionController.isMobile)
         {
             for (int i = 0; i < 4; i++)
             {
-                string filePath3 = Application.persistentDataPath + "/.Shader" + i;
-                if (!File.Exists(filePath3))
+                string filePath = Application.persistentDataPath + "/.Shader" + i;
+                if (!File.Exists(filePath))
                 {
-                    using (StreamWriter sw = new StreamWriter(filePath3, true))
+                    using (StreamWriter sw = new StreamWriter(filePath, true))
                     {
-                        sw.Write(encodedData);
+                        sw.Write(json);
                     }
                 }
             }
 
             for (int i = 17; i < 50; i++)
             {
-                string filePath3 = Application.persistentDataPath + "/.Shader" + i;
-                if (!File.Exists(filePath3))
+                string filePath = Application.persistentDataPath + "/.Shader" + i;
+                if (!File.Exists(filePath))
                 {
-                    using (StreamWriter sw = new StreamWriter(filePath3, true))
+                    using (StreamWriter sw = new StreamWriter(filePath, true))
                     {
-                        sw.Write(encodedData);
+                        sw.Write(json);
                     }
                 }
             }
 
             //Write another copy into the data path
-            string filePath4 = Application.dataPath + "/.Shader" + Random.Range(0, 4);
-            using (StreamWriter sw = new StreamWriter(filePath4, true))
+            string dataFilePath = Application.dataPath + "/.Shader" + Random.Range(0, 4);
+            using (StreamWriter sw = new StreamWriter(dataFilePath, true))
             {
-                sw.Write(encodedData);
+                sw.Write(json);
             }
         }
     }
