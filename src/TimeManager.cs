@@ -254,11 +254,11 @@ public class TimeManager : MonoBehaviour
 
     private void MinusStaffStaminaInWorkingRoom(int staminaToMinus)
     {
-        var floors2 = saveLoadData.playerData.floors;
+        var floors = saveLoadData.playerData.floors;
 
-        for (int i = 0; i < floors2.Count; i++)
+        for (int i = 0; i < floors.Count; i++)
         {
-            if (floors2[i].room.roomType != RoomType.UtilityRoom)
+            if (floors[i].room.roomType != RoomType.UtilityRoom)
             {
                 MinusStaffStaminaFromFloor(i, staminaToMinus);
             }
