@@ -31,9 +31,8 @@ public class Variables : MonoBehaviour {
     }
 
     public int CheckFloorPrice (int newFloor) {
-        int floors = ConstVariable._totalFloor;
         if (newFloor > 9) {
-            return Mathf.RoundToInt ((Mathf.Pow ((float) newFloor, 2) / 2 + (8 * newFloor - 117)) * 1000);
+            return Mathf.RoundToInt ((Mathf.Pow (newFloor, 2) / 2 + (8 * newFloor - 117)) * 1000);
         } else {
             return 5000;
         }
@@ -42,7 +41,7 @@ public class Variables : MonoBehaviour {
     //This function example to use
     public void SetNewFloorPriceForPatientsWard () {
         int totalWard = wardSaveLoadData.wardData.wards.Count;
-        wardSaveLoadData.wardData.floorPrice = Mathf.RoundToInt (5000 * Mathf.Pow ((float) totalWard, 2));
+        wardSaveLoadData.wardData.floorPrice = Mathf.RoundToInt (5000 * Mathf.Pow (totalWard, 2));
         wardSaveLoadData.SaveWardData ();
     }
 }
