@@ -85,12 +85,12 @@ public class TimeManager : MonoBehaviour
         }
         else
         {
-            string[] getDateTimeValue = _timeData.Split('/');
-            month = int.Parse(getDateTimeValue[0].Split('-')[0]);
-            day = int.Parse(getDateTimeValue[0].Split('-')[1]);
-            year = int.Parse(getDateTimeValue[0].Split('-')[2]);
-            hour = int.Parse(getDateTimeValue[1].Split(':')[0]);
-            minute = int.Parse(getDateTimeValue[1].Split(':')[1]);
+            string[] dateTimeValue = _timeData.Split('/');
+            month = int.Parse(dateTimeValue[0].Split('-')[0]);
+            day = int.Parse(dateTimeValue[0].Split('-')[1]);
+            year = int.Parse(dateTimeValue[0].Split('-')[2]);
+            hour = int.Parse(dateTimeValue[1].Split(':')[0]);
+            minute = int.Parse(dateTimeValue[1].Split(':')[1]);
 
             SaveDateTime(month, day, year, hour, minute);
         }
@@ -113,12 +113,12 @@ public class TimeManager : MonoBehaviour
         }
         else
         {
-            string[] getDateTimeValue = _timeData.Split('/');
-            month = int.Parse(getDateTimeValue[0].Split('-')[0]);
-            day = int.Parse(getDateTimeValue[0].Split('-')[1]);
-            year = int.Parse(getDateTimeValue[0].Split('-')[2]);
-            hour = int.Parse(getDateTimeValue[1].Split(':')[0]);
-            minute = int.Parse(getDateTimeValue[1].Split(':')[1]);
+            string[] dateTimeValue = _timeData.Split('/');
+            month = int.Parse(dateTimeValue[0].Split('-')[0]);
+            day = int.Parse(dateTimeValue[0].Split('-')[1]);
+            year = int.Parse(dateTimeValue[0].Split('-')[2]);
+            hour = int.Parse(dateTimeValue[1].Split(':')[0]);
+            minute = int.Parse(dateTimeValue[1].Split(':')[1]);
 
             int totalMinutesInData = 0;
             int totalDayNow = new System.DateTime(year, month, day).DayOfYear;
@@ -140,30 +140,30 @@ public class TimeManager : MonoBehaviour
 
             if (differenceMinutes > 0)
             {
-                int getIncomeEarning = 0;
+                int incomeEarning = 0;
                 if (differenceMinutes >= maxTimeDifference)
                 {
-                    getIncomeEarning = Mathf.RoundToInt(miniHospitalStatsControlHandler.GetHospitalAverageIncome() * maxTimeDifference * multiplierTimeDifference);
+                    incomeEarning = Mathf.RoundToInt(miniHospitalStatsControlHandler.GetHospitalAverageIncome() * maxTimeDifference * multiplierTimeDifference);
                 }
                 else
                 {
-                    getIncomeEarning = Mathf.RoundToInt(miniHospitalStatsControlHandler.GetHospitalAverageIncome() * differenceMinutes * multiplierTimeDifference);
+                    incomeEarning = Mathf.RoundToInt(miniHospitalStatsControlHandler.GetHospitalAverageIncome() * differenceMinutes * multiplierTimeDifference);
                 }
 
                 AddStaffStaminaInBreakRoom(differenceMinutes);
 
-                if(getIncomeEarning > 0)
+                if(incomeEarning > 0)
                 {
                     MinusStaffStaminaInWorkingRoom(differenceMinutes);
 
                     BitBenderGames.TouchInputController.isInMenu = true;
                     soundManager.PlaySelectMenuSFX();
                     focusNotificationCanvas.SetActive(true);
-                    focusNotificationCanvas.transform.GetChild(4).GetComponent<TMPro.TextMeshProUGUI>().text = "While you were away your hospital earned <color=#EDAB50FF>" + "$" + FormatNumber(getIncomeEarning) + "</color>";
+                    focusNotificationCanvas.transform.GetChild(4).GetComponent<TMPro.TextMeshProUGUI>().text = "While you were away your hospital earned <color=#EDAB50FF>" + "$" + FormatNumber(incomeEarning) + "</color>";
 
-                    playerData.money += getIncomeEarning;
+                    playerData.money += incomeEarning;
                     saveLoadData.SaveData();
-                    currencyManager.AddMoney(getIncomeEarning);
+                    currencyManager.AddMoney(incomeEarning);
                 }
             }
 
@@ -191,12 +191,12 @@ public class TimeManager : MonoBehaviour
             {
                 try
                 {
-                    string[] getDateTimeValue = _timeData.Split('/');
-                    month = int.Parse(getDateTimeValue[0].Split('-')[0]);
-                    day = int.Parse(getDateTimeValue[0].Split('-')[1]);
-                    year = int.Parse(getDateTimeValue[0].Split('-')[2]);
-                    hour = int.Parse(getDateTimeValue[1].Split(':')[0]);
-                    minute = int.Parse(getDateTimeValue[1].Split(':')[1]);
+                    string[] dateTimeValue = _timeData.Split('/');
+                    month = int.Parse(dateTimeValue[0].Split('-')[0]);
+                    day = int.Parse(dateTimeValue[0].Split('-')[1]);
+                    year = int.Parse(dateTimeValue[0].Split('-')[2]);
+                    hour = int.Parse(dateTimeValue[1].Split(':')[0]);
+                    minute = int.Parse(dateTimeValue[1].Split(':')[1]);
 
                     SaveDateTime(month, day, year, hour, minute);
                 }
