@@ -26,13 +26,13 @@ public class VersionControlHandler : MonoBehaviour {
 	}
 
     void CheckConnection () {
-        string getHTML = GetHtmlFromUri ("http://google.com");
+        string html = GetHtmlFromUri ("http://google.com");
 
         //if there's no internet connection, show the error popup
-        if (getHTML == string.Empty) {
+        if (html == string.Empty) {
             errorPopupBox.SetActive (true);
         } else {
-            if (getHTML.Contains ("schema.org/WebPage")) {
+            if (html.Contains ("schema.org/WebPage")) {
                 LoadTitleScene ();
             }
         }
